@@ -1,0 +1,2 @@
+// Stand-in for DOTween: Movecamera names the namespace and calls nothing of it.
+namespace DG.Tweening { }
