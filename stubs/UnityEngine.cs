@@ -131,7 +131,7 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
-        internal bool Alive => enabled && gameObject.activeInHierarchy && !gameObject.Doomed;
+        internal bool Alive => this != null && enabled && gameObject.activeInHierarchy && !gameObject.Doomed;
     }
 
     public class MonoBehaviour : Behaviour
