@@ -50,7 +50,7 @@ public class RadiusSpeedController : MonoBehaviour
             }
         }
 
-        Vector3 _direction = (target.position + new Vector3(0, 16, 0)) - transform.position;
+        Vector3 _direction = (target.position + new Vector3(0, 16 + yPosition, 0)) - transform.position;
 
         Quaternion _lookRotation = Quaternion.LookRotation(_direction);
 

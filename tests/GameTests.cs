@@ -169,7 +169,7 @@ public class GameTests
         var flyer = Find("Flyer").transform;
         Host.Wait(100);
         Assert.InRange(Vector3.Distance(flyer.position, new Vector3(0, 16, 0)), 19, 24);
-        Assert.InRange(flyer.position.y, 15, 17);
+        Assert.InRange(flyer.position.y, 16.5f, 19);
     }
 
     [Fact]
