@@ -138,7 +138,7 @@ public static class Host
         MakeButton("Settings", menu.mainMenu, menu.Setting);
         MakeButton("Exit", menu.mainMenu, menu.ExitWindow);
         MakeButton("MoreGames", menu.mainMenu, menu.MoreGames);
-        MakeButton("Quit", menu.mainMenu, menu.gameObject.AddComponent<qiuet>().On_click);
+        MakeButton("Quit", menu.mainMenu, menu.gameObject.AddComponent<Quit>().On_click);
         MakeButton("Select", menu.mainMenu, menu.gameObject.AddComponent<SelectionScene>().NextScene);
 
         menu.levelMenu = Make("MissionList", null, false);
@@ -203,6 +203,6 @@ public static class Host
         MakeLoader("Home", ui.ref_levelCompleteUi, "MainMenu__ok", fill);
         MakeLoader("Restart", ui.ref_gameOver, "Mission" + n, fill);
         MakeLoader("Home", ui.ref_gameOver, "MainMenu__ok", fill);
-        MakeButton("Quit", ui.ref_gameOver, ui.gameObject.AddComponent<qiuett>().On_click);
+        MakeButton("Quit", ui.ref_gameOver, ui.gameObject.AddComponent<QuitGame>().On_click);
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class qiuet : MonoBehaviour
+public class QuitGame : MonoBehaviour
 {
     // Start is called before the first frame update
     void Start()
@@ -17,8 +17,7 @@ public class qiuet : MonoBehaviour
 
     public void On_click()
     {
-        // Application.Quit has no effect in the Editor; it only closes a built player.
+        // Application.Quit is ignored in the Editor and only exits a build.
         Application.Quit();
     }
-
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class qiuett : MonoBehaviour
+public class Quit : MonoBehaviour
 {
     // Start is called before the first frame update
     void Start()
@@ -17,7 +17,8 @@ public class qiuett : MonoBehaviour
 
     public void On_click()
     {
-        // Application.Quit is ignored in the Editor and only exits a build.
+        // Application.Quit has no effect in the Editor; it only closes a built player.
         Application.Quit();
     }
+
 }
